@@ -1,0 +1,8 @@
+using System;
+
+[Serializable()]
+public class LevelGoldInfo
+{
+	public byte Level;
+	public int NextLevelNeedGold;
+}

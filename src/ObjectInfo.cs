@@ -1,0 +1,9 @@
+using System;
+
+[Serializable()]
+public class ObjectInfo{
+
+	public byte ObjectCode;
+	public string ObjectName;
+
+}
