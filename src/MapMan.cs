@@ -67,7 +67,7 @@ public class MapMan : MonoBehaviour {
 				m_aObjMap[nY, nX] = Utils.Instant(m_prefBlock, new Vector3(nPX, nPY + GameConfig.nBlockSize / 2, GameConfig.zBlock), trfFullScreen);
 				
 				BlockInfo blkCur = ResManager.GetBlockInfo(byCur);
-				m_aObjMap[nY, nX].GetComponent<Block>().SetBlockInfo((int)byCur, blkCur.MaxHP);
+				m_aObjMap[nY, nX].GetComponent<Block>().SetBlockInfo(byCur, blkCur.MaxHP);
 				break;
 			case ResManager.ObjectType.Gold:
 			{

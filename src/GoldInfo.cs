@@ -1,0 +1,7 @@
+using System;
+
+[Serializable()]
+public class GoldInfo : ObjectInfo {
+
+	public int IncGoldCount;
+}

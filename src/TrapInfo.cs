@@ -1,0 +1,7 @@
+using System;
+
+[Serializable()]
+public class TrapInfo : ObjectInfo {
+
+	public int Damage;
+}
