@@ -170,6 +170,7 @@ public class SelectCostumeManager : MonoBehaviour
 	{
 		ResManager.userData.SetUsingCosId(0);
 		SelectCostumeExitClick();
+		ResManager.WriteSaveData();
 	}
 	
 	/// <summary>
