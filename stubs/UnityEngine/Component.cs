@@ -20,11 +20,6 @@ namespace UnityEngine
 			set { gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObject.tag; }
-		}
-
 		public T GetComponent<T>() where T : Component
 		{
 			return gameObject.GetComponent<T>();
@@ -161,20 +156,10 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_v3LocalEuler; }
-		}
-
 		public Transform parent
 		{
 			get { return m_trParent; }
 			set { Engine.SetParent(this, value); }
-		}
-
-		public int childCount
-		{
-			get { return m_lChildren.Count; }
 		}
 
 		public Transform Find(string strName)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's GameObject: name, tag, active flag, components, Find of active
-// objects and SendMessage/BroadcastMessage by reflection.
+// objects and SendMessage by reflection.
 using System;
 using System.Collections.Generic;
 
@@ -113,17 +113,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string strTag)
+		public static GameObject FindGameObjectWithTag(string strTag)
 		{
 			foreach (GameObject go in Engine.ActiveObjects())
 				if (go.tag == strTag)
 					return go;
 			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string strTag)
-		{
-			return FindWithTag(strTag);
 		}
 
 		public void SendMessage(string strMethod)
@@ -145,13 +140,6 @@ namespace UnityEngine
 		{
 			if (!Engine.SendMessage(this, strMethod, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + strMethod + " has no receiver on " + name);
-		}
-
-		public void BroadcastMessage(string strMethod, object value, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, strMethod, value);
-			foreach (Transform trChild in m_transform.m_lChildren.ToArray())
-				trChild.gameObject.BroadcastMessage(strMethod, value, options);
 		}
 	}
 }

@@ -75,11 +75,6 @@ namespace UnityEngine
 		{
 			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 
 	public struct Quaternion
@@ -157,12 +152,6 @@ namespace UnityEngine
 		public static int Range(int nMin, int nMax)
 		{
 			return nMax <= nMin ? nMin : s_random.Next(nMin, nMax);
-		}
-
-		/// <summary>A float from min to max, both included.</summary>
-		public static float Range(float fMin, float fMax)
-		{
-			return fMin + (float)s_random.NextDouble() * (fMax - fMin);
 		}
 	}
 }

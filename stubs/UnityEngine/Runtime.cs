@@ -13,11 +13,6 @@ namespace UnityEngine
 		{
 			get { return 1f / 30f; }
 		}
-
-		public static float time
-		{
-			get { return Engine.s_fTime; }
-		}
 	}
 
 	public static class Screen

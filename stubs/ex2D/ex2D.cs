@@ -121,11 +121,6 @@ public class exSpriteAnimation : MonoBehaviour
 		return m_strPlaying != null && m_strPlaying == strName;
 	}
 
-	public string playingName
-	{
-		get { return m_strPlaying; }
-	}
-
 	public void SetFrame(string strName, int nFrame)
 	{
 		frame = nFrame;
