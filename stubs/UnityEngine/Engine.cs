@@ -268,12 +268,13 @@ namespace UnityEngine
 				WakeTree(go);
 			else
 			{
+				// the object's own flag is already off: its children that were on are disabled with it
 				List<GameObject> lObjects = new List<GameObject>();
-				CollectAll(go, lObjects);
+				lObjects.Add(go);
+				foreach (Transform trChild in go.transform.m_lChildren.ToArray())
+					CollectActive(trChild.gameObject, lObjects);
 				foreach (GameObject goOff in lObjects)
 				{
-					if (goOff != go && !goOff.m_bActiveSelf)
-						continue;
 					foreach (Component c in goOff.m_lComponents.ToArray())
 					{
 						MonoBehaviour mb = c as MonoBehaviour;
