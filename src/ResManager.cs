@@ -100,7 +100,6 @@ public static class ResManager
 		numberOfChar	= CharInfos.Length;
 		numberOfBooster	= BoosterInfos.Length;
 
-		m_aObjectType = new ObjectType[256];
 		SetObjectType(BlockInfos, ObjectType.Block);
 		SetObjectType(GoldInfos, ObjectType.Gold);
 		SetObjectType(PotionInfos, ObjectType.Potion);
@@ -127,6 +126,11 @@ public static class ResManager
 	{
 		TextAsset asset = Resources.Load("Jsons/" + strTableName) as TextAsset;
 		return JsonReader.Deserialize<T>(asset.text);
+	}
+
+	private static T FindByCode<T>(T[] aInfos, byte byObjectCode) where T : ObjectInfo
+	{
+		return Array.Find(aInfos, info => info.ObjectCode == byObjectCode);
 	}
 
 	private static void SetObjectType(ObjectInfo[] aInfos, ObjectType eType)
@@ -201,27 +205,27 @@ public static class ResManager
 
 	public static BlockInfo GetBlockInfo(byte byObjectCode)
 	{
-		return Array.Find(BlockInfos, info => info.ObjectCode == byObjectCode);
+		return FindByCode(BlockInfos, byObjectCode);
 	}
 
 	public static PotionInfo GetPotionInfo(byte byObjectCode)
 	{
-		return Array.Find(PotionInfos, info => info.ObjectCode == byObjectCode);
+		return FindByCode(PotionInfos, byObjectCode);
 	}
 
 	public static GoldInfo GetGoldInfo(byte byObjectCode)
 	{
-		return Array.Find(GoldInfos, info => info.ObjectCode == byObjectCode);
+		return FindByCode(GoldInfos, byObjectCode);
 	}
 
 	public static BuffBoxInfo GetBuffBoxInfo(byte byObjectCode)
 	{
-		return Array.Find(BuffBoxInfos, info => info.ObjectCode == byObjectCode);
+		return FindByCode(BuffBoxInfos, byObjectCode);
 	}
 
 	public static TrapInfo GetTrapInfo(byte byObjectCode)
 	{
-		return Array.Find(TrapInfos, info => info.ObjectCode == byObjectCode);
+		return FindByCode(TrapInfos, byObjectCode);
 	}
 
 	public static BuffInfo GetBuffInfo(byte byBuffCode)

@@ -71,7 +71,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string strMethod)
 		{
-			IEnumerator routine = (IEnumerator)Engine.Invoke(this, strMethod, null);
+			IEnumerator routine = (IEnumerator)Engine.Call(this, strMethod, null);
 			return StartCoroutine(routine);
 		}
 

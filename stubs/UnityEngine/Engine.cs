@@ -457,7 +457,7 @@ namespace UnityEngine
 			return bFound;
 		}
 
-		private static object Call(MonoBehaviour mb, string strMethod, object value)
+		internal static object Call(MonoBehaviour mb, string strMethod, object value)
 		{
 			MethodInfo mi = FindMethod(mb.GetType(), strMethod);
 			if (mi == null)
@@ -465,11 +465,6 @@ namespace UnityEngine
 			object result = null;
 			Guard(() => result = mi.Invoke(mb, ConvertArguments(mi, value)));
 			return result;
-		}
-
-		internal static object Invoke(MonoBehaviour mb, string strMethod, object value)
-		{
-			return Call(mb, strMethod, value);
 		}
 
 		private static object[] ConvertArguments(MethodInfo mi, object value)
