@@ -141,7 +141,7 @@ public static class GameHost
 		return nEqual < 0 ? strLine : strLine.Substring(0, nEqual);
 	}
 
-	/// <summary>What the player sees: scene, open panels, switches, labels, sliders and the run's figures.</summary>
+	/// <summary>What the player sees: scene, open panels, switches, labels, sliders, the run's figures and fever letters.</summary>
 	public static List<string> State()
 	{
 		List<string> lLines = new List<string>();
@@ -173,7 +173,15 @@ public static class GameHost
 		if (Engine.LoadedLevel == "Scene_Game" && GameMan.m_player)
 		{
 			Stat stat = GameMan.m_player.m_stat;
-			lLines.Add("player = score " + stat.nScore + ", hp " + (int)stat.fNowHP + ", gold " + stat.nGoldGain);
+			int nColumn = (int)((GameMan.m_player.GetPosition().x + GameConfig.nGameWidth / 2) / GameConfig.nBlockSize);
+			lLines.Add("player = row " + stat.nDistance / 5 + ", column " + nColumn + ", score " + stat.nScore + ", hp " + (int)stat.fNowHP + ", gold " + stat.nGoldGain);
+			List<string> lFever = new List<string>();
+			foreach (string strLetter in new string[] { "F", "E1", "V", "E2", "R" })
+				if (GameObject.Find("Sprite_Image_Fever_" + strLetter) != null)
+					lFever.Add(strLetter);
+			if (GameObject.Find("Sprite_FeverEdgeEffect") != null)
+				lFever.Add("on");
+			lLines.Add("fever = " + string.Join(" ", lFever));
 		}
 		return lLines;
 	}

@@ -82,9 +82,11 @@ public class RunTests : GameTest
 		float x = P.transform.localPosition.x;
 		Put(MY, MX + 1, 0);
 		Put(MY + 1, MX + 1, 6);
+		int nColumn = MX;
 		Do("key D");
 		Do("frames 10");
 		Assert.Equal(x + 90, P.transform.localPosition.x);
+		Assert.Contains("column " + (nColumn + 1) + ",", Do("show"));
 		Idle();
 		int y = MY, nLeft = MX - 1;
 		Put(y, nLeft, 2);
@@ -98,6 +100,7 @@ public class RunTests : GameTest
 		Do("frames 40");
 		Assert.True(Map.CanGoThrough(y, nLeft));
 		Assert.Equal(x, P.transform.localPosition.x);
+		Assert.Contains("column " + nColumn + ",", Do("show"));
 		Assert.True(MY > y);
 		Assert.True(int.Parse(Text("LabelGainingScore")) > int.Parse(strScore));
 		Assert.True(int.Parse(Text("LabelHP")) < 400);
@@ -188,11 +191,12 @@ public class RunTests : GameTest
 		Idle();
 		for (int i = 1; i <= 5; i++)
 			((byte[,])Get(Map, "m_anMap"))[MY + i, MX] = (byte)(100 + i);
-		RunUntil(() => Shown("Sprite_FeverEdgeEffect"), 60);
+		RunUntil(() => Do("show").Contains("\nfever = F E1 V E2\n"), 60);
+		RunUntil(() => Do("show").Contains("\nfever = on\n"), 10);
 		Assert.Equal(1.3f, Bgm.pitch);
 		Assert.Equal(1, P.m_stat.nFeverCnt);
 		RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<exSprite>(), s => s.spriteName == "back_down_fever"), 60);
-		RunUntil(() => !Shown("Sprite_FeverEdgeEffect"), 400);
+		RunUntil(() => Do("show").Contains("\nfever = \n"), 400);
 		Assert.Equal(1f, Bgm.pitch);
 		Assert.True(P.m_stat.nScore >= 121 * 50);
 		Assert.True(P.m_stat.nGoldGain > 0);
