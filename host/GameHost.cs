@@ -174,7 +174,7 @@ public static class GameHost
 		{
 			Stat stat = GameMan.m_player.m_stat;
 			int nColumn = (int)((GameMan.m_player.GetPosition().x + GameConfig.nGameWidth / 2) / GameConfig.nBlockSize);
-			lLines.Add("player = row " + stat.nDistance / 5 + ", column " + nColumn + ", score " + stat.nScore + ", hp " + (int)stat.fNowHP + ", gold " + stat.nGoldGain);
+			lLines.Add("player = row " + (stat.nGameHeight / GameConfig.nBlockSize - 1) + ", column " + nColumn + ", score " + stat.nScore + ", hp " + (int)stat.fNowHP + ", gold " + stat.nGoldGain);
 			List<string> lFever = new List<string>();
 			foreach (string strLetter in new string[] { "F", "E1", "V", "E2", "R" })
 				if (GameObject.Find("Sprite_Image_Fever_" + strLetter) != null)

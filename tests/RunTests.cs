@@ -100,8 +100,8 @@ public class RunTests : GameTest
 		Do("frames 40");
 		Assert.True(Map.CanGoThrough(y, nLeft));
 		Assert.Equal(x, P.transform.localPosition.x);
-		Assert.Contains("column " + nColumn + ",", Do("show"));
 		Assert.True(MY > y);
+		Assert.Contains("row " + MY + ", column " + nColumn + ",", Do("show"));
 		Assert.True(int.Parse(Text("LabelGainingScore")) > int.Parse(strScore));
 		Assert.True(int.Parse(Text("LabelHP")) < 400);
 		Assert.Equal(((int)P.m_stat.fNowHP).ToString(), Text("LabelHP"));
