@@ -25,8 +25,8 @@ public class Block : MonoBehaviour {
 	void Start() {
 		m_sprite = GetComponent<exSprite>();
 		m_spriteAnim = GetComponent<exSpriteAnimation>();
-		ShowSuitableSprite();
 		audioHit = GetComponent<AudioSource> ();
+		ShowSuitableSprite();
 		m_bInit = true;
 	}
 

@@ -302,9 +302,9 @@ public class EscapeManager : MonoBehaviour
     {
         for (int i = mainPanelSize; i < arrUIObjSize; i++)
         {
-            // Clears earlier copies of the same object, keeping the later one; the loop stops
-            // before index mainPanelSize.
-            for (int j = i - 1; j > mainPanelSize; j--)
+            // Clears earlier copies of the same object, keeping the later one, down to index
+            // mainPanelSize.
+            for (int j = i - 1; j >= mainPanelSize; j--)
             {
                 if (arrUIObj[i] == arrUIObj[j]) {
                     arrUIObj[j] = null;

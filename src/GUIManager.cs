@@ -909,10 +909,8 @@ public class GUIManager : MonoBehaviour
 		if(charInfos.CosInfo[cosId].IncVelMove == 0.0f)	wdCharStat[1].text = statuSpeed.ToString();
 		else wdCharStat[1].text = statuSpeed.ToString() +  " + " + charInfos.CosInfo[cosId].IncVelMove.ToString();
 		
-		// The bonus label uses IncSuperDiveDistance, but whether it is shown depends on
-		// IncBuffTime. A costume with only one of these two fields set behaves differently from
-		// one with both.
-		if(charInfos.CosInfo[cosId].IncBuffTime == 0.0f)	wdCharStat[3].text = statuDuration.ToString();
+		// The bonus label shows the costume's IncSuperDiveDistance when it is not zero.
+		if(charInfos.CosInfo[cosId].IncSuperDiveDistance == 0)	wdCharStat[3].text = statuDuration.ToString();
 		else wdCharStat[3].text = statuDuration.ToString() + " + " + charInfos.CosInfo[cosId].IncSuperDiveDistance.ToString();
 		
 		// The raw power value is turned into a 1..4 step. Above 218 gives 4, above 110 gives 3,

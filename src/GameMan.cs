@@ -139,9 +139,9 @@ public class GameMan : MonoBehaviour {
     }
 
     public void PauseGame() {
-        // Pausing before the player is initialised is ignored, so a focus loss during loading does
-        // no harm.
-        if (!m_player.IsInit())
+        // Pausing before the player is created or initialised is ignored, so a focus loss during
+        // loading does no harm.
+        if (!m_player || !m_player.IsInit())
             return;
 
         m_bPaused = true;

@@ -58,7 +58,7 @@ public static class KeyInput
 					}
 					else if(!m_bRight && m_bLeft)
 					{
-						if(touchPos.x<Screen.width)
+						if(touchPos.x<Screen.width/2)
 						{
 							if(touchPos.x<m_fScreenWidthQuarter)
 							{

@@ -571,7 +571,7 @@ public class MapMan : MonoBehaviour {
 					else 	{
 						if(ResManager.GetObjectType(m_anMap[nYIdx + m_nMapViewY, j]) == ResManager.ObjectType.Gold
   								|| (ResManager.GetObjectType(m_anMap[nYIdx + m_nMapViewY, j]) == ResManager.ObjectType.Potion && m_anMap[nYIdx + m_nMapViewY, j] != 42))
-							AddAttractedObject(nYIdx + m_nMapViewY, j, true);
+							AddAttractedObject(nYIdx + m_nMapViewY, j, false);
 						
 						m_anMap[nYIdx + m_nMapViewY, j] = 0;
 						

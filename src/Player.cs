@@ -444,11 +444,11 @@ public class Player : MonoBehaviour {
 				m_nIcicleY = UnityEngine.Random.Range(m_icicleInfo[m_nIcicleIdx].MinY,
 				                                      m_icicleInfo[m_nIcicleIdx].MaxY);
 			}
-
-			m_fLastIcicleCreatedTime = 0.0f;
-			m_nIciclePatternIdx = 0;
-			m_nIcicleStartX = 0;
 		}
+
+		m_fLastIcicleCreatedTime = 0.0f;
+		m_nIciclePatternIdx = 0;
+		m_nIcicleStartX = 0;
 	}
 
 	//
@@ -1033,7 +1033,7 @@ public class Player : MonoBehaviour {
 		{
 			// The first dynamic trap waits until line 30; after that each trap is allowed only
 			// once the current line passes the recorded next-trap line.
-			if ((m_nLine >= 30 && m_nLastDynamicTrapLine == 0) || m_nLine > m_nLastDynamicTrapLine)
+			if ((m_nLine >= 30 && m_nLastDynamicTrapLine == 0) || (m_nLastDynamicTrapLine != 0 && m_nLine > m_nLastDynamicTrapLine))
 			{
 				mapMan.SetDynamicTrap(m_nMY, m_nMX);
 				
@@ -1100,14 +1100,14 @@ public class Player : MonoBehaviour {
 				switch (pattern.PosType)
 				{
 					case 0: // Start X position relative with character
-						icicleX = m_nMX + pattern.PosX;
+						icicleX = m_nIcicleStartX + pattern.PosX;
 						break;
 					case 1: // Recent X position relative with recently x
 						icicleX = m_nMX + pattern.PosX;
 						break;
 					case 2: // Random x position 
 						if (pattern.PosX == 0)
-							icicleX = UnityEngine.Random.Range(0, GameConfig.nBlockColCnt-1);
+							icicleX = UnityEngine.Random.Range(0, GameConfig.nBlockColCnt);
 						else
 							icicleX = pattern.PosX-1;
 						break;

@@ -77,12 +77,19 @@ public class RunTests : GameTest
 	[Fact]
 	public void Play_KeysMoveAndAttackBlocksBreakByHpThenFallWithScoreAndHpDrain()
 	{
-		Run();
+		Run(d => { d.LeftControl = true; d.RightControl = false; });
+		// the idle player attacks downwards by itself; before line 30 that lays no dynamic trap
+		Do("frames 60");
+		Assert.Equal(0, (int)Get(P, "m_nLastDynamicTrapLine"));
 		Idle();
 		float x = P.transform.localPosition.x;
 		Put(MY, MX + 1, 0);
 		Put(MY + 1, MX + 1, 6);
 		int nColumn = MX;
+		// left-hand control takes touches on the lower left half only
+		Do("touch 600 100");
+		Idle();
+		Assert.Equal(x, P.transform.localPosition.x);
 		Do("key D");
 		Do("frames 10");
 		Assert.Equal(x + 90, P.transform.localPosition.x);
@@ -190,9 +197,15 @@ public class RunTests : GameTest
 		Run();
 		Idle();
 		for (int i = 1; i <= 5; i++)
+		{
 			((byte[,])Get(Map, "m_anMap"))[MY + i, MX] = (byte)(100 + i);
+			Put(MY + i, MX > 0 ? MX - 1 : 1, 60);
+		}
 		RunUntil(() => Do("show").Contains("\nfever = F E1 V E2\n"), 60);
 		RunUntil(() => Do("show").Contains("\nfever = on\n"), 10);
+		// the gold beside the letters is pulled to the player as fever begins
+		Do("frames 10");
+		Assert.True(P.m_stat.nGoldGain > 0);
 		Assert.Equal(1.3f, Bgm.pitch);
 		Assert.Equal(1, P.m_stat.nFeverCnt);
 		RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<exSprite>(), s => s.spriteName == "back_down_fever"), 60);

@@ -1,8 +1,8 @@
 // Stand-in for the part of the Unity engine that runs a scene: the host registers a builder per
-// scene, and Engine loads it (Awake and OnEnable at once, Start before the first Update), runs
-// frames (Start, Update, stand-in ticks, coroutines, end-of-frame Destroy and LoadLevel), sends
-// messages by reflection and copies objects for Instantiate. Exceptions thrown by scripts are
-// logged, as the engine does, and kept in Errors.
+// scene, and Engine loads it (Awake, OnApplicationPause(false) and OnEnable at once, Start before
+// the first Update), runs frames (Start, Update, stand-in ticks, coroutines, end-of-frame Destroy
+// and LoadLevel), sends messages by reflection and copies objects for Instantiate. Exceptions
+// thrown by scripts are logged, as the engine does, and kept in Errors.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -244,6 +244,8 @@ namespace UnityEngine
 			{
 				mb.m_bAwoken = true;
 				Call(mb, "Awake", null);
+				// as the engine does, each script hears OnApplicationPause(false) after its Awake
+				Call(mb, "OnApplicationPause", false);
 			}
 			if (mb.enabled && !mb.m_bDestroyed)
 			{
