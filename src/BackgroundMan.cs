@@ -22,12 +22,12 @@ public class BackgroundMan : MonoBehaviour {
     private Transform trfFullScreen;
 
     private GameObject MakeNewSprite(string strSpriteName, float y) {
-        GameObject m_obj = Utils.Instant(m_prefBackground, new Vector3(0, y, GameConfig.zBackground), trfFullScreen);
-        exSprite sprite = m_obj.GetComponent<exSprite>();
+        GameObject obj = Utils.Instant(m_prefBackground, new Vector3(0, y, GameConfig.zBackground), trfFullScreen);
+        exSprite sprite = obj.GetComponent<exSprite>();
         sprite.anchor = exPlane.Anchor.BotCenter;
         sprite.SetSprite(sprite.atlas, sprite.atlas.GetIndexByName(strSpriteName));
 
-        return m_obj;
+        return obj;
     }
 
 	// Use this for initialization

@@ -481,12 +481,12 @@ public class MapMan : MonoBehaviour {
 				&& !IsExistObjOnThePeriphery(nY, ResManager.ObjectType.Gold)
 				&& !IsExistObjOnThePeriphery(nY, ResManager.ObjectType.BuffBox))
 			{
-				ResManager.ObjectType nu = ResManager.GetObjectType(m_anMap[nY, nX]);
-				ResManager.ObjectType nuNext = ResManager.GetObjectType(m_anMap[nY + 1, nX]);
+				ResManager.ObjectType eType = ResManager.GetObjectType(m_anMap[nY, nX]);
+				ResManager.ObjectType eTypeNext = ResManager.GetObjectType(m_anMap[nY + 1, nX]);
 
-				if(nu == ResManager.ObjectType.Null || nu == ResManager.ObjectType.Block)
+				if(eType == ResManager.ObjectType.Null || eType == ResManager.ObjectType.Block)
 				{
-					if(nuNext == ResManager.ObjectType.Null || nuNext == ResManager.ObjectType.Block)
+					if(eTypeNext == ResManager.ObjectType.Null || eTypeNext == ResManager.ObjectType.Block)
 					{
 						m_anMap[nY - 1, nX] = (byte)1;
 

@@ -286,10 +286,10 @@ public class Player : MonoBehaviour {
 	//
 	// X값은 map index로 주어지기에 이를 semi transform으로 바꾸는 함수
 	//  semi transform => 게임 내 Gameobject 위치.
-	private int GetSXFromMX(int m_nMX)
+	private int GetSXFromMX(int nMX)
 	{
 		// Column centre in pixels. Example: width 500, block 100, column 2 gives -250+200+50 = 0.
-		return -(GameConfig.nGameWidth/2) + GameConfig.nBlockSize * m_nMX + GameConfig.nBlockSize / 2;
+		return -(GameConfig.nGameWidth/2) + GameConfig.nBlockSize * nMX + GameConfig.nBlockSize / 2;
 	}
 	
 	public int GetAttackPower()
@@ -1576,23 +1576,23 @@ public class Player : MonoBehaviour {
 		CharInfo charInfo = ResManager.GetCharInfo(m_nCharCode);
 		// Card level is 1-based, so it indexes LevelInfo at level-1.
 		CharLevelInfo charLevelInfo = charInfo.LevelInfo[m_nCardLevel - 1];
-		int nCurrUsingCharCode = ResManager.userData.GetUsingCosId();
+		int nCurrUsingCosId = ResManager.userData.GetUsingCosId();
 		
-		m_stat.nCharMaxHP = charInfo.MaxHP + charLevelInfo.IncMaxHP + Data.Booster.IncMaxHP + charInfo.CosInfo[nCurrUsingCharCode].IncMaxHP;
+		m_stat.nCharMaxHP = charInfo.MaxHP + charLevelInfo.IncMaxHP + Data.Booster.IncMaxHP + charInfo.CosInfo[nCurrUsingCosId].IncMaxHP;
 		m_stat.nReduceHPPerSec = charInfo.ReduceHPPerSec;
 		// Base and level speed are scaled by m_fSpeedRatio; the costume bonus is added unscaled.
-		m_stat.fVelMove = (charInfo.VelMove + charLevelInfo.IncVelMove) * m_fSpeedRatio + charInfo.CosInfo[nCurrUsingCharCode].IncVelMove;
-		m_stat.fVelFall = (charInfo.VelFall + charLevelInfo.IncVelFall) * m_fSpeedRatio + charInfo.CosInfo[nCurrUsingCharCode].IncVelFall;
-		m_stat.fVelDash = (charInfo.VelDash + charLevelInfo.IncVelDash) * m_fSpeedRatio + charInfo.CosInfo[nCurrUsingCharCode].IncVelDash;
-		m_stat.nAttackPower = charInfo.BaseAttackPower + charLevelInfo.IncPower + Data.Booster.IncAttackPower + charInfo.CosInfo[nCurrUsingCharCode].IncPower;
+		m_stat.fVelMove = (charInfo.VelMove + charLevelInfo.IncVelMove) * m_fSpeedRatio + charInfo.CosInfo[nCurrUsingCosId].IncVelMove;
+		m_stat.fVelFall = (charInfo.VelFall + charLevelInfo.IncVelFall) * m_fSpeedRatio + charInfo.CosInfo[nCurrUsingCosId].IncVelFall;
+		m_stat.fVelDash = (charInfo.VelDash + charLevelInfo.IncVelDash) * m_fSpeedRatio + charInfo.CosInfo[nCurrUsingCosId].IncVelDash;
+		m_stat.nAttackPower = charInfo.BaseAttackPower + charLevelInfo.IncPower + Data.Booster.IncAttackPower + charInfo.CosInfo[nCurrUsingCosId].IncPower;
 		
 		m_stat.fAccFall = charInfo.AccFall * m_fSpeedRatio;
 		m_stat.fVelFallTerminal = charInfo.VelFallTerminal * m_fSpeedRatio;
 		
-		m_stat.fIncHPByPotion = charLevelInfo.IncHPByPotion + charInfo.CosInfo[nCurrUsingCharCode].IncHPByPotion;
+		m_stat.fIncHPByPotion = charLevelInfo.IncHPByPotion + charInfo.CosInfo[nCurrUsingCosId].IncHPByPotion;
 		
-		m_stat.nIncSuperDiveDistanceByLevel = charLevelInfo.IncSuperDiveDistance + charInfo.CosInfo[nCurrUsingCharCode].IncSuperDiveDistance;
-		m_stat.fIncBuffTimeByLevel = charLevelInfo.IncBuffTime + charInfo.CosInfo[nCurrUsingCharCode].IncBuffTime; 
+		m_stat.nIncSuperDiveDistanceByLevel = charLevelInfo.IncSuperDiveDistance + charInfo.CosInfo[nCurrUsingCosId].IncSuperDiveDistance;
+		m_stat.fIncBuffTimeByLevel = charLevelInfo.IncBuffTime + charInfo.CosInfo[nCurrUsingCosId].IncBuffTime; 
 	}
 
 	private void LoadCharacterData(int charCode)
