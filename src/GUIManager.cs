@@ -942,7 +942,7 @@ public class GUIManager : MonoBehaviour
 		// the costume HP bonus.
 		m_objProgressbarHP.GetComponent<UISlider>().value = ( statuHP + charInfos.CosInfo[cosId].IncMaxHP - m_nMinHP )/550f;
 		// Power is first reduced to a 1..4 step, so this bar never goes above 4/5 = 0.8.
-		m_objProgressbarPower.GetComponent<UISlider>().value = statuPower /5f;
+		m_objProgressbarPower.GetComponent<UISlider>().value = statuPower /m_nMaxPower;
 		// Speed fill is (speed - 750) / 650, matching the 750..1400 range. Example: speed 1075
 		// gives 325 / 650 = 0.5. The costume speed bonus is included here too.
 		m_objProgressbarSpeed.GetComponent<UISlider>().value = ( statuSpeed + charInfos.CosInfo[cosId].IncVelMove- m_nMinSpeed )/650f;
@@ -1012,8 +1012,6 @@ public class GUIManager : MonoBehaviour
 	
 	public static void CharIdleAnimation()
 	{
-		int charId = ResManager.userData.UsingCharId;
-		int cosId = ResManager.userData.GetUsingCosId();
 		GameObject.Find("GUIManager").GetComponent<GUIManager>().StartCharAnimationPlay();
 	}	
 	
@@ -1055,7 +1053,6 @@ public class GUIManager : MonoBehaviour
 	public void LogTTT()
 	{
 		Debug.Log("qqqqqq");
-		UIPlayTween ua;
 		
 	}
 	

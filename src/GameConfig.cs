@@ -42,7 +42,7 @@ public static class GameConfig
 	static GameConfig()
 	{
 		//sleep 무력화
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	public static void Init()

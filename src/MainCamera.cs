@@ -8,7 +8,7 @@ public class MainCamera : MonoBehaviour
     {
         Camera wMainCamera = this.GetComponent<Camera>();
 
-        float nScreenResolutionAspect = (float)Screen.height / (float)Screen.width;
+        float nScreenResolutionAspect = (float)Screen.height / Screen.width;
 
         // Aspect is height over width. Only screens taller than 16:9 widen the view, keeping the
         // full game width visible. For a 19.5:9 screen the ratio is about 1.22, so the half-height

@@ -108,7 +108,7 @@ public class MapMan : MonoBehaviour {
 				for(int i = 0; i < 5; i++)
 					nSum += m_anPropFever[i];
 				
-				float fRand = ((float)UnityEngine.Random.Range(0, 10000)) / 10000.0f;
+				float fRand = UnityEngine.Random.Range(0, 10000) / 10000.0f;
 				byte byNum = 0;
 				for(byte i = 0; i < 5; i++)
 				{
@@ -488,7 +488,7 @@ public class MapMan : MonoBehaviour {
 				{
 					if(eTypeNext == ResManager.ObjectType.Null || eTypeNext == ResManager.ObjectType.Block)
 					{
-						m_anMap[nY - 1, nX] = (byte)1;
+						m_anMap[nY - 1, nX] = 1;
 
 						// 함정에 대해서 7 : 3으로 설정하도록 수정함. 얘는 몬스터가 아니기 때문에!
 						if(UnityEngine.Random.Range(0, 100) > 70)
@@ -565,7 +565,7 @@ public class MapMan : MonoBehaviour {
 			for (int nYIdx = 0; nYIdx < m_nPreparedRow; ++nYIdx) {
 				for(int j = 0; j < GameConfig.nBlockColCnt; ++j) {
 					if(ResManager.GetObjectType(m_anMap[nYIdx + m_nMapViewY, j]) == ResManager.ObjectType.Block && !IsHPZeroBlock(nYIdx + m_nMapViewY, j)) {
-						ReduceBlockHP(nYIdx + m_nMapViewY, j, 10000);
+						ReduceBlockHP(nYIdx + m_nMapViewY, j, GameConfig.nUltimatePower);
 						SetDelayBreak(nYIdx + m_nMapViewY, j, 0);
 					}
 					else 	{
@@ -585,7 +585,7 @@ public class MapMan : MonoBehaviour {
 			// nBaseFeverLine to fit in the buffer.
 			for(int i = m_nMapSizeY + GameConfig.nBaseFeverLine - 1; i > m_nMapViewY + GameConfig.nBaseFeverLine; --i)
 			{	
-				for(int j = 0; j < 5; ++j)
+				for(int j = 0; j < GameConfig.nBlockColCnt; ++j)
 				{
 					m_anMap[i, j] = m_anMap[i - GameConfig.nBaseFeverLine, j];
 				}
@@ -611,7 +611,7 @@ public class MapMan : MonoBehaviour {
 			for(int i = 0; i < nLetterLine; ++i)
 			{
 				do {
-					anIcicleColumnIdxs[i] = UnityEngine.Random.Range(0, 5);
+					anIcicleColumnIdxs[i] = UnityEngine.Random.Range(0, GameConfig.nBlockColCnt);
 				} while(i > 0 && (anIcicleColumnIdxs[i - 1] == anIcicleColumnIdxs[i] || Mathf.Abs(anIcicleColumnIdxs[i] - anIcicleColumnIdxs[i-1]) >2));	
 			}
 			
@@ -639,7 +639,7 @@ public class MapMan : MonoBehaviour {
 				{
 					do
 					{
-						nFrontColumn = UnityEngine.Random.Range(0, 5);
+						nFrontColumn = UnityEngine.Random.Range(0, GameConfig.nBlockColCnt);
 					} while(nFrontColumn == anIcicleColumnIdxs[0]);
 				}
 				else
@@ -651,7 +651,7 @@ public class MapMan : MonoBehaviour {
 				{
 					do
 					{
-						nRearColumn = UnityEngine.Random.Range(0, 5);
+						nRearColumn = UnityEngine.Random.Range(0, GameConfig.nBlockColCnt);
 					} while(nRearColumn == anIcicleColumnIdxs[nLetterLine - 1]);
 				}
 				else

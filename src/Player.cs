@@ -613,7 +613,7 @@ public class Player : MonoBehaviour {
 					// hit.
 					for (int i=0; i<=buffStat.nBlockBreakCount; i++, nMX+=d)
 					{
-						if (0 <= nMX && nMX < 5)
+						if (0 <= nMX && nMX < GameConfig.nBlockColCnt)
 						{
 							if (mapMan.IsBlock(m_nMY, nMX) && !mapMan.IsHPZeroBlock(m_nMY, nMX))
 							{
@@ -853,7 +853,7 @@ public class Player : MonoBehaviour {
 				{		
 					charEffectMan.TurnOnAdapted();
 
-					m_spriteFrontEffect.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
+					m_spriteFrontEffect.color = m_ColorHide;
 					m_spriteAnimFrontEffect.Stop();
 					
 					// 남은 떨림 정도를 0으로 환원한다.
@@ -1505,7 +1505,7 @@ public class Player : MonoBehaviour {
 				
 				m_spriteAnim.Play(charId + "Dive");
 				
-				m_spriteFrontEffect.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+				m_spriteFrontEffect.color = m_ColorShow;
 				m_spriteAnimFrontEffect.Play(charId + "Dive_Effect");
 				
 				if (!m_bFeverMode)
@@ -1923,7 +1923,7 @@ public class Player : MonoBehaviour {
 				{
 					nCurrProb += buffBoxInfo.BuffTable[i].Prop;
 					
-					if (fArrowProb < ((float)nCurrProb / (float)nTotalProb))
+					if (fArrowProb < ((float)nCurrProb / nTotalProb))
 					{
 						nBuffCode = buffBoxInfo.BuffTable[i].BuffCode;
 						break;

@@ -204,7 +204,7 @@ public class SettingManager : MonoBehaviour {
 		{
 			if(obj != null && obj.GetComponents<UIPlaySound>()!=null)
 			{
-				UIPlaySound[] temp = (UIPlaySound[])obj.GetComponents<UIPlaySound>();
+				UIPlaySound[] temp = obj.GetComponents<UIPlaySound>();
 				
 				if(temp != null)
 				{

@@ -88,8 +88,8 @@ public class ShopManager : MonoBehaviour {
 			ResManager.WriteSaveData();
 			GUIManager.InitGoldCashLabel();
 
-			Toast.Analytics.GameAnalytics.traceMoneyConsumption("GoldBuy", "0", (double)shopInfos[nGoldSlotIdx].GoldPrice, (int)ResManager.userData.UserLevel);
-			Toast.Analytics.GameAnalytics.traceMoneyAcquisition("GoldBuy", "1", (double)shopInfos[nGoldSlotIdx].GoldCount, (int)ResManager.userData.UserLevel);
+			Toast.Analytics.GameAnalytics.traceMoneyConsumption("GoldBuy", "0", shopInfos[nGoldSlotIdx].GoldPrice, ResManager.userData.UserLevel);
+			Toast.Analytics.GameAnalytics.traceMoneyAcquisition("GoldBuy", "1", shopInfos[nGoldSlotIdx].GoldCount, ResManager.userData.UserLevel);
 		}
 		else {
 			NoticeManager.SetNoticeLabel(NoticeManager.NoticeType.NoCash);
